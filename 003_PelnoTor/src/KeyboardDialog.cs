@@ -73,6 +73,7 @@ namespace PelnoTor
 
             int nWidth = m_Size.Width;
             int nHeight = m_Size.Height;
+            this.ClientSize = m_Size;
             int nBmin = 5;
             int nXm = 5;
             int nWButton = 30;
@@ -126,10 +127,13 @@ namespace PelnoTor
             this.Controls.Add(m_textBox);
 
             int nXButtonSmall = nWidth - 3 * nBmin - 5 * nWBut;
+            // The 20-pixel buttons take a small font, so that their labels fit.
+            Font fontSmall = new Font("Tahoma", 7F, FontStyle.Regular);
 
             m_buttonClear = new Button();
             m_buttonClear.Location = new Point(nWidth - nXButtonSmall - nBmin, 40);
             m_buttonClear.Size = new Size(nXButtonSmall, 20);
+            m_buttonClear.Font = fontSmall;
             m_buttonClear.Text = "Clear";
             m_buttonClear.Click += new System.EventHandler(this.ButtonClear_Click);
             this.Controls.Add(m_buttonClear);
@@ -137,6 +141,7 @@ namespace PelnoTor
             m_buttonBackspace = new Button();
             m_buttonBackspace.Location = new Point(nWidth - nXButtonSmall - nBmin, 60);
             m_buttonBackspace.Size = new Size(nXButtonSmall, 20);
+            m_buttonBackspace.Font = fontSmall;
             m_buttonBackspace.Text = "Backspace";
             m_buttonBackspace.Click += new System.EventHandler(this.ButtonBackspace_Click);
             this.Controls.Add(m_buttonBackspace);
@@ -144,6 +149,7 @@ namespace PelnoTor
             m_buttonSpace = new Button();
             m_buttonSpace.Location = new Point(nWidth - nXButtonSmall - nBmin, 80);
             m_buttonSpace.Size = new Size(nXButtonSmall, 20);
+            m_buttonSpace.Font = fontSmall;
             m_buttonSpace.Text = "Space";
             m_buttonSpace.Click += new System.EventHandler(this.ButtonSpace_Click);
             this.Controls.Add(m_buttonSpace);
@@ -151,6 +157,7 @@ namespace PelnoTor
             m_buttonCapsLock = new Button();
             m_buttonCapsLock.Location = new Point(nWidth - nXButtonSmall - nBmin, nHeight - 2 * nBmin - m_buttonOne.Size.Height - 20);
             m_buttonCapsLock.Size = new Size(nXButtonSmall, 20);
+            m_buttonCapsLock.Font = fontSmall;
             m_buttonCapsLock.Text = "Caps";
             m_buttonCapsLock.Click += new System.EventHandler(this.ButtonCapsLock_Click);
             this.Controls.Add(m_buttonCapsLock);

@@ -711,9 +711,9 @@ namespace AssetTrack
 
 		private void CatText_GotFocus(object sender, System.EventArgs e)
 		{
-			this.Focus();
+			this.CatCombo.Focus();
 			Cursor.Current = Cursors.WaitCursor;
-			PelnoTor.KeyboardDialog dlg = new PelnoTor.KeyboardDialog( PelnoTor.KeyboardDialog.Mode.Text );
+			PelnoTor.KeyboardDialog dlg = new PelnoTor.KeyboardDialog( PelnoTor.KeyboardDialog.Mode.AlphaNumeric, this.ClientSize );
 			dlg.Menu = null;
 			dlg.Text = "Category";
 			dlg.EnteredText = this.CatText.Text;
@@ -722,7 +722,8 @@ namespace AssetTrack
 			dlg.BackColor = Color.LightSlateGray;
 			Cursor.Current = Cursors.Default;
 			dlg.ShowDialog();
-			if ( PelnoTor.KeyboardDialog.ButtonID.One == dlg.LastButton ) {
+			this.BeginInvoke( new MethodInvoker( delegate { this.CatText.Capture = false; } ) );
+			if ( PelnoTor.KeyboardDialog.ButtonID.ButtonOneID == dlg.LastButton ) {
 				string strText = dlg.EnteredText;
 				if ( Global.Categories.DisplayList.BinarySearch( 0, Global.Categories.DisplayList.Count, strText, null ) < 0 ) {
 					string strMessage = "Create new category \"" + strText + "\"?";
@@ -806,9 +807,9 @@ namespace AssetTrack
 				return;
 			}
 
-			this.Focus();
+			Combo.Focus();
 			Cursor.Current = Cursors.WaitCursor;
-			PelnoTor.KeyboardDialog dlg = new PelnoTor.KeyboardDialog( PelnoTor.KeyboardDialog.Mode.Text );
+			PelnoTor.KeyboardDialog dlg = new PelnoTor.KeyboardDialog( PelnoTor.KeyboardDialog.Mode.AlphaNumeric, this.ClientSize );
 			dlg.Menu = null;
 			dlg.Text = strTitle;
 			dlg.EnteredText = Text.Text;
@@ -820,27 +821,30 @@ namespace AssetTrack
 			dlg.ButtonThree = "Add";
 			dlg.ButtonFour = "Cancel";
 			if ( Global.Values.AutoNext ) {
-				dlg.DefaultButton = PelnoTor.KeyboardDialog.ButtonID.Two;
+				dlg.DefaultButton = PelnoTor.KeyboardDialog.ButtonID.ButtonTwoID;
 			}
 			else {
-				dlg.DefaultButton = PelnoTor.KeyboardDialog.ButtonID.One;
+				dlg.DefaultButton = PelnoTor.KeyboardDialog.ButtonID.ButtonOneID;
 			}
 			Cursor.Current = Cursors.Default;
 			dlg.ShowDialog();
+			// The tap that focused the field keeps the mouse once the keyboard has closed; freeing it
+			// afterwards keeps the next tap from reopening the keyboard.
+			this.BeginInvoke( new MethodInvoker( delegate { Text.Capture = false; } ) );
 			switch ( dlg.LastButton )
 			{
-				case PelnoTor.KeyboardDialog.ButtonID.One:
+				case PelnoTor.KeyboardDialog.ButtonID.ButtonOneID:
 				{
 					Text.Text = dlg.EnteredText;
 					break;
 				}
-				case PelnoTor.KeyboardDialog.ButtonID.Two:
+				case PelnoTor.KeyboardDialog.ButtonID.ButtonTwoID:
 				{
 					Text.Text = dlg.EnteredText;
 					ValueTextGotFocusHandler( nNum + 1 );
 					break;
 				}
-				case PelnoTor.KeyboardDialog.ButtonID.Three:
+				case PelnoTor.KeyboardDialog.ButtonID.ButtonThreeID:
 				{
 					string strText = dlg.EnteredText;
 					if ( strText != Text.Text ) {

@@ -9,6 +9,7 @@ namespace AssetTrack
 	{
 		private string m_strText;
 		private Values.Type m_nType;
+		private bool m_bExact = false;
 
 		public FindData()
 		{
@@ -34,11 +35,9 @@ namespace AssetTrack
 		public int GetCount()
 		{
 			string strSql = "SELECT COUNT(*) FROM tblAssets WHERE ";
-			strSql += TypeColumn;
-			strSql += " LIKE '%";
-			strSql += Global.EscapeSql(Text);
-            strSql += "%'";
+			strSql += this.FindQueryString;
 
+			AddParameters();
 			return Global.DataAccess.GetId(strSql);
 		}
 
@@ -47,6 +46,7 @@ namespace AssetTrack
 			string strSql = "SELECT colId FROM tblAssets WHERE ";
 			strSql += this.FindQueryString;
 
+			AddParameters();
 			return Global.DataAccess.GetGuid(strSql);
 		}
 
@@ -60,6 +60,21 @@ namespace AssetTrack
 		{
 			get{return m_nType;}
 			set{m_nType = value;}
+		}
+
+		public bool Exact
+		{
+			get {return m_bExact;}
+			set {m_bExact = value;}
+		}
+
+		/// <summary>
+		/// AddParameters - adds the text that an exact FindQueryString compares with, for its marker.
+		/// </summary>
+		public void AddParameters()
+		{
+			if (m_bExact)
+				Global.DataAccess.AddParameter("@text", SqlDbType.NVarChar, m_strText);
 		}
 
 		public string TypeDisplay
@@ -76,6 +91,9 @@ namespace AssetTrack
 		{
 			get 
 			{
+				if (m_bExact)
+					return TypeColumn + " = ?";
+
 				string strSql = TypeColumn;
 				strSql += " LIKE '%";
 				strSql += Global.EscapeSql(Text);

@@ -183,11 +183,11 @@ namespace AssetTrack
 
 		private void SearchText_GotFocus(object sender, System.EventArgs e)
 		{
-			this.Focus();
+			this.InCombo.Focus();
 
 			Cursor.Current = Cursors.WaitCursor;
 
-			PelnoTor.KeyboardDialog myKeyboard = new PelnoTor.KeyboardDialog(PelnoTor.KeyboardDialog.Mode.Alpha);
+			PelnoTor.KeyboardDialog myKeyboard = new PelnoTor.KeyboardDialog(PelnoTor.KeyboardDialog.Mode.AlphaNumeric, this.ClientSize);
 			myKeyboard.Menu = null;
 			myKeyboard.Text = "Search for:";
 			myKeyboard.EnteredText = SearchText.Text;
@@ -197,13 +197,16 @@ namespace AssetTrack
 			myKeyboard.ButtonOne = "OK";
 			myKeyboard.ButtonTwo = "Cancel";
 			myKeyboard.ButtonThree = "";
-			myKeyboard.DefaultButton = PelnoTor.KeyboardDialog.ButtonID.Button0;
+			myKeyboard.DefaultButton = PelnoTor.KeyboardDialog.ButtonID.ButtonOneID;
 
 			Cursor.Current = Cursors.Default;
 
 			myKeyboard.ShowDialog();
+			// The tap that focused the field keeps the mouse once the keyboard has closed; freeing it
+			// afterwards keeps the next tap from reopening the keyboard.
+			this.BeginInvoke(new MethodInvoker(delegate { SearchText.Capture = false; }));
 
-			if ( myKeyboard.LastButton == PelnoTor.KeyboardDialog.ButtonID.Button0 )
+			if ( myKeyboard.LastButton == PelnoTor.KeyboardDialog.ButtonID.ButtonOneID )
 			{
 				SearchText.Text = myKeyboard.EnteredText;
 			}
@@ -223,6 +226,7 @@ namespace AssetTrack
 		private void FindButton_Click(object sender, System.EventArgs e)
 		{
 			FindData myFind = new FindData(SearchText.Text, (Values.Type)InCombo.SelectedIndex);
+			myFind.Exact = ExactCheck.Checked;
 
 			if (myFind.Text.Length == 0)
 			{

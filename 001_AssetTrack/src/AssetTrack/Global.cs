@@ -50,6 +50,7 @@ namespace AssetTrack
 				+ " nvarchar (128), colDept" + " nvarchar (128), colManuf" + " nvarchar (128), colModel" + " nvarchar (128), colYear" 
 				+ " nvarchar (128), colSerial" + " nvarchar (128), colTagId" + " nvarchar (128), colNote" + " nvarchar (255)" + ", colCreated" + " datetime, colModified" + " datetime, colFound" + " bit" + ")"))
 				return false; 
+			NumAssets = 0;
 			return true;
 		}
 

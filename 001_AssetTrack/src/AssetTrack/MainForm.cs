@@ -10,7 +10,6 @@ namespace AssetTrack
 	using System;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using OpenNETCF.Windows.Forms;
     using System.Data.SqlServerCe;
 
 	public class MainForm : System.Windows.Forms.Form

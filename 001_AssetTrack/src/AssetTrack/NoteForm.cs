@@ -9,7 +9,6 @@ namespace AssetTrack
 	using System;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using OpenNETCF.Windows.Forms;
     using OpenNETCF.Win32;
 
 	public class NoteForm : System.Windows.Forms.Form

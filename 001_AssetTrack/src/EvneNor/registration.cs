@@ -814,6 +814,11 @@ namespace EvneNor
 					}
 				}
 			}
+			else
+			{
+				// the user quit at the nag form
+				bool_return_false = true;
+			}
 		}
 
 		bool showexpiration()
