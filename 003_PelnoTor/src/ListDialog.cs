@@ -53,8 +53,8 @@ namespace PelnoTor
 			//is optional:  button bar
 			//is optional: test bar
 			//
-			int nFormWidth = this.Bounds.Width;
-			int nFormHeight = this.Bounds.Height;
+			int nFormWidth = this.ClientSize.Width;
+			int nFormHeight = this.ClientSize.Height;
 			int spacer=6;
 			int textBarHeight=24;
 			int filterButtWidth=40;

@@ -108,13 +108,23 @@ namespace System.Data.SqlServerCe
 
 		/// <summary>
 		/// Translate turns the SQL CE forms this project uses into SQLite's: text columns of a new
-		/// table take SQL CE's case-insensitive collation.
+		/// table take SQL CE's case-insensitive collation, an IDENTITY column is SQLite's
+		/// autoincrement key, @@IDENTITY is the row last inserted on the connection, and
+		/// "ALTER TABLE t ALTER COLUMN c IDENTITY (n, 1)" makes n the table's next identity.
 		/// </summary>
 		internal static string Translate(string strSql)
 		{
 			RegexOptions options = RegexOptions.IgnoreCase;
 			if (Regex.IsMatch(strSql, @"^\s*CREATE\s+TABLE", options))
+			{
 				strSql = Regex.Replace(strSql, @"\b(n?(var)?char|ntext)\b(\s*\(\s*\d+\s*\))?", "$0 COLLATE NOCASE", options);
+				strSql = Regex.Replace(strSql, @"\bint\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+PRIMARY\s+KEY)?", "INTEGER PRIMARY KEY AUTOINCREMENT", options);
+			}
+			strSql = Regex.Replace(strSql, "@@IDENTITY", "last_insert_rowid()", options);
+			Match seed = Regex.Match(strSql, @"^\s*ALTER\s+TABLE\s+(\w+)\s+ALTER\s+COLUMN\s+\w+\s+IDENTITY\s*\(\s*(\d+)\s*,\s*\d+\s*\)\s*$", options);
+			if (seed.Success)
+				strSql = "DELETE FROM sqlite_sequence WHERE name = '" + seed.Groups[1].Value + "'; INSERT INTO sqlite_sequence (name, seq) VALUES ('"
+					+ seed.Groups[1].Value + "', " + (long.Parse(seed.Groups[2].Value) - 1) + ")";
 			return strSql;
 		}
 
