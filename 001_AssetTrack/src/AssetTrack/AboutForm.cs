@@ -45,7 +45,7 @@ namespace AssetTrack
 			// 
 			this.VersionLabel.Location = new System.Drawing.Point(8, 80);
 			this.VersionLabel.Size = new System.Drawing.Size(224, 20);
-			this.VersionLabel.Text = "Version " + Application.ProductVersion;
+			this.VersionLabel.Text = "Version " + typeof(AboutForm).Assembly.GetName().Version;
 			this.VersionLabel.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
 			// OKButton

@@ -711,6 +711,16 @@ namespace AssetTrack
 
 		private void CatText_GotFocus(object sender, System.EventArgs e)
 		{
+			this.BeginInvoke( new MethodInvoker( CatTextKeyboard ) );
+		}
+
+		/// <summary>
+		/// The field's keyboard opens once the tap that focused it is done: the tap keeps the mouse
+		/// until then, and a field left with the focus would open its keyboard again by itself.
+		/// </summary>
+		private void CatTextKeyboard()
+		{
+			this.CatText.Capture = false;
 			this.CatCombo.Focus();
 			Cursor.Current = Cursors.WaitCursor;
 			PelnoTor.KeyboardDialog dlg = new PelnoTor.KeyboardDialog( PelnoTor.KeyboardDialog.Mode.AlphaNumeric, this.ClientSize );
@@ -722,7 +732,6 @@ namespace AssetTrack
 			dlg.BackColor = Color.LightSlateGray;
 			Cursor.Current = Cursors.Default;
 			dlg.ShowDialog();
-			this.BeginInvoke( new MethodInvoker( delegate { this.CatText.Capture = false; } ) );
 			if ( PelnoTor.KeyboardDialog.ButtonID.ButtonOneID == dlg.LastButton ) {
 				string strText = dlg.EnteredText;
 				if ( Global.Categories.DisplayList.BinarySearch( 0, Global.Categories.DisplayList.Count, strText, null ) < 0 ) {
@@ -797,6 +806,10 @@ namespace AssetTrack
 			return true;
 		}
 
+		/// <summary>
+		/// Opens the keyboard of a value field; the fields' GotFocus handlers call it once the tap
+		/// that focused the field is done, as CatTextKeyboard.
+		/// </summary>
 		private void ValueTextGotFocusHandler( int nNum )
 		{
 			string strTitle = "";
@@ -807,6 +820,7 @@ namespace AssetTrack
 				return;
 			}
 
+			Text.Capture = false;
 			Combo.Focus();
 			Cursor.Current = Cursors.WaitCursor;
 			PelnoTor.KeyboardDialog dlg = new PelnoTor.KeyboardDialog( PelnoTor.KeyboardDialog.Mode.AlphaNumeric, this.ClientSize );
@@ -828,9 +842,6 @@ namespace AssetTrack
 			}
 			Cursor.Current = Cursors.Default;
 			dlg.ShowDialog();
-			// The tap that focused the field keeps the mouse once the keyboard has closed; freeing it
-			// afterwards keeps the next tap from reopening the keyboard.
-			this.BeginInvoke( new MethodInvoker( delegate { Text.Capture = false; } ) );
 			switch ( dlg.LastButton )
 			{
 				case PelnoTor.KeyboardDialog.ButtonID.ButtonOneID:
@@ -864,42 +875,42 @@ namespace AssetTrack
 
 		private void DescText_GotFocus(object sender, System.EventArgs e)
 		{
-			ValueTextGotFocusHandler( (int) Values.Type.Desc );
+			this.BeginInvoke( new MethodInvoker( delegate { ValueTextGotFocusHandler( (int) Values.Type.Desc ); } ) );
 		}
 
 		private void LocText_GotFocus(object sender, System.EventArgs e)
 		{
-			ValueTextGotFocusHandler( (int) Values.Type.Loc );
+			this.BeginInvoke( new MethodInvoker( delegate { ValueTextGotFocusHandler( (int) Values.Type.Loc ); } ) );
 		}
 
 		private void DeptText_GotFocus(object sender, System.EventArgs e)
 		{
-			ValueTextGotFocusHandler( (int) Values.Type.Dept );
+			this.BeginInvoke( new MethodInvoker( delegate { ValueTextGotFocusHandler( (int) Values.Type.Dept ); } ) );
 		}
 
 		private void ManufText_GotFocus(object sender, System.EventArgs e)
 		{
-			ValueTextGotFocusHandler( (int) Values.Type.Manuf );
+			this.BeginInvoke( new MethodInvoker( delegate { ValueTextGotFocusHandler( (int) Values.Type.Manuf ); } ) );
 		}
 
 		private void ModelText_GotFocus(object sender, System.EventArgs e)
 		{
-			ValueTextGotFocusHandler( (int) Values.Type.Model );
+			this.BeginInvoke( new MethodInvoker( delegate { ValueTextGotFocusHandler( (int) Values.Type.Model ); } ) );
 		}
 
 		private void YearText_GotFocus(object sender, System.EventArgs e)
 		{
-			ValueTextGotFocusHandler( (int) Values.Type.Year );
+			this.BeginInvoke( new MethodInvoker( delegate { ValueTextGotFocusHandler( (int) Values.Type.Year ); } ) );
 		}
 
 		private void SerialText_GotFocus(object sender, System.EventArgs e)
 		{
-			ValueTextGotFocusHandler( (int) Values.Type.Serial );
+			this.BeginInvoke( new MethodInvoker( delegate { ValueTextGotFocusHandler( (int) Values.Type.Serial ); } ) );
 		}
 
 		private void TagIdText_GotFocus(object sender, System.EventArgs e)
 		{
-			ValueTextGotFocusHandler( (int) Values.Type.TagId );
+			this.BeginInvoke( new MethodInvoker( delegate { ValueTextGotFocusHandler( (int) Values.Type.TagId ); } ) );
 		}
 
 		private void NoteButton_Click(object sender, System.EventArgs e)

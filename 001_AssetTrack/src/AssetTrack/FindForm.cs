@@ -166,6 +166,7 @@ namespace AssetTrack
 			// FindForm
 			// 
 			this.BackColor = Color.LightSlateGray;
+			this.ClientSize = new System.Drawing.Size(240, 268);
 			this.Controls.Add(this.ExactCheck);
 			this.Controls.Add(this.CreateButton);
 			this.Controls.Add(this.InCombo);
@@ -183,6 +184,16 @@ namespace AssetTrack
 
 		private void SearchText_GotFocus(object sender, System.EventArgs e)
 		{
+			this.BeginInvoke(new MethodInvoker(SearchTextKeyboard));
+		}
+
+		/// <summary>
+		/// The keyboard opens once the tap that focused the field is done: the tap keeps the mouse
+		/// until then, and a field left with the focus would open its keyboard again by itself.
+		/// </summary>
+		private void SearchTextKeyboard()
+		{
+			SearchText.Capture = false;
 			this.InCombo.Focus();
 
 			Cursor.Current = Cursors.WaitCursor;
@@ -202,9 +213,6 @@ namespace AssetTrack
 			Cursor.Current = Cursors.Default;
 
 			myKeyboard.ShowDialog();
-			// The tap that focused the field keeps the mouse once the keyboard has closed; freeing it
-			// afterwards keeps the next tap from reopening the keyboard.
-			this.BeginInvoke(new MethodInvoker(delegate { SearchText.Capture = false; }));
 
 			if ( myKeyboard.LastButton == PelnoTor.KeyboardDialog.ButtonID.ButtonOneID )
 			{

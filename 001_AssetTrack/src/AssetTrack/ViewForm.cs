@@ -65,6 +65,7 @@ namespace AssetTrack
 			this.AssetGrid.Location = new System.Drawing.Point(0, 0);
 			this.AssetGrid.Size = new System.Drawing.Size(240, 228);
 			this.AssetGrid.AllowSorting = false;
+			this.AssetGrid.CaptionVisible = false;
 			this.AssetGrid.ReadOnly = true;
 			// 
 			// OpenButton
@@ -153,6 +154,7 @@ namespace AssetTrack
 
 			DataGridTableStyle style = new DataGridTableStyle();
 			style.MappingName = m_Table.TableName;
+			style.RowHeadersVisible = false;
 			switch (Global.Values.Show)
 			{
 				case Values.DisplayType.DisplayLocDeptDesc:
