@@ -19,14 +19,12 @@ namespace System.Data.SqlServerCe
 	/// </summary>
 	public class SqlCeConnection
 	{
-		internal string m_strDataSource;
 		internal SqliteConnection m_Connection;
 
 		public SqlCeConnection(string strConnection)
 		{
-			m_strDataSource = GetDataSource(strConnection);
 			SqliteConnectionStringBuilder builder = new SqliteConnectionStringBuilder();
-			builder.DataSource = m_strDataSource;
+			builder.DataSource = GetDataSource(strConnection);
 			builder.FailIfMissing = true;
 			m_Connection = new SqliteConnection(builder.ToString());
 		}
