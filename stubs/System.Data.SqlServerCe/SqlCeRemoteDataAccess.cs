@@ -74,17 +74,41 @@ namespace System.Data.SqlServerCe
 			return Command(connection, strSql, values).ExecuteNonQuery();
 		}
 
+		private delegate void Transfer(SqliteConnection remote, SqliteConnection local);
+
 		/// <summary>
-		/// Pull creates the local table from the remote query: its columns, an identity column kept
-		/// as such, and its rows. A local table of that name already there is an error.
+		/// Connect opens the remote and the local database for the work, reports an engine error as
+		/// SqlCeException, and closes both.
 		/// </summary>
-		public void Pull(string strTable, string strQuery, string strRemoteConnection, RdaTrackOption nTrack, string strErrorTable)
+		private void Connect(string strRemoteConnection, Transfer work)
 		{
 			SqliteConnection remote = Open(strRemoteConnection);
 			SqliteConnection local = null;
 			try
 			{
 				local = Open(m_strLocalConnection);
+				work(remote, local);
+			}
+			catch (SqliteException ex)
+			{
+				throw new SqlCeException(ex);
+			}
+			finally
+			{
+				remote.Close();
+				if (local != null)
+					local.Close();
+			}
+		}
+
+		/// <summary>
+		/// Pull creates the local table from the remote query: its columns, an identity column kept
+		/// as such, and its rows. A local table of that name already there is an error.
+		/// </summary>
+		public void Pull(string strTable, string strQuery, string strRemoteConnection, RdaTrackOption nTrack, string strErrorTable)
+		{
+			Connect(strRemoteConnection, delegate(SqliteConnection remote, SqliteConnection local)
+			{
 				SqliteDataReader dr = Command(remote, strQuery).ExecuteReader(CommandBehavior.KeyInfo);
 				string strColumns = "";
 				string strMarkers = "";
@@ -111,17 +135,7 @@ namespace System.Data.SqlServerCe
 					Execute(local, "CREATE TABLE IF NOT EXISTS " + TrackedTable + " (TableName nvarchar (128))");
 					Execute(local, "INSERT INTO " + TrackedTable + " VALUES (?)", strTable);
 				}
-			}
-			catch (SqliteException ex)
-			{
-				throw new SqlCeException(ex);
-			}
-			finally
-			{
-				remote.Close();
-				if (local != null)
-					local.Close();
-			}
+			});
 		}
 
 		/// <summary>
@@ -129,11 +143,8 @@ namespace System.Data.SqlServerCe
 		/// </summary>
 		public void Push(string strTable, string strRemoteConnection, RdaBatchOption nBatch)
 		{
-			SqliteConnection remote = Open(strRemoteConnection);
-			SqliteConnection local = null;
-			try
+			Connect(strRemoteConnection, delegate(SqliteConnection remote, SqliteConnection local)
 			{
-				local = Open(m_strLocalConnection);
 				string strTracked = "SELECT COUNT(*) FROM sqlite_master AS m, " + TrackedTable + " AS t WHERE m.name = t.TableName AND t.TableName = ?";
 				if (Convert.ToInt32(Command(local, strTracked, strTable).ExecuteScalar()) == 0)
 					throw new SqlCeException("The table " + strTable + " was not pulled with tracking on.", null);
@@ -157,17 +168,7 @@ namespace System.Data.SqlServerCe
 						Execute(remote, "INSERT INTO " + strTable + " VALUES (" + strMarkers + ")", values);
 				}
 				dr.Close();
-			}
-			catch (SqliteException ex)
-			{
-				throw new SqlCeException(ex);
-			}
-			finally
-			{
-				remote.Close();
-				if (local != null)
-					local.Close();
-			}
+			});
 		}
 
 		public void Dispose()
