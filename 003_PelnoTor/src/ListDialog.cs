@@ -195,7 +195,6 @@ namespace PelnoTor
 		private void VSListDialog_Activated(object sender, System.EventArgs e)
 		{
 			//select the current item if there is one
-			m_bLoading = false;
 			if(m_strSel.Length != 0)
 			{
 				int nIndex = m_arrayFilteredItems.IndexOf(m_strSel);
@@ -203,6 +202,7 @@ namespace PelnoTor
 					this.SelectedIndex = nIndex;
 				m_strSel = "";
 			}
+			m_bLoading = false;
 			if(IsTextBoxUsed())
 			{
 				if(m_strFilter.Length != 0)
@@ -301,9 +301,8 @@ namespace PelnoTor
 			m_listBox.DataSource = m_arrayFilteredItems;
 			if(m_listBox.Items.Count > 0)
 			{
-				if(m_nCurSel >= m_listBox.Items.Count)
-					m_nCurSel = m_listBox.Items.Count-1;
-				m_listBox.SelectedIndex = m_nCurSel;
+				//m_nCurSel indexes the whole list: select that item where it stands in the filtered one
+				m_listBox.SelectedIndex = (this.SelectedIndex < 0) ? -1 : m_arrayFilteredItems.IndexOf(m_arrayItems[m_nCurSel]);
 			}
 			if(IsTextBoxUsed())
 				m_textBox.Focus();

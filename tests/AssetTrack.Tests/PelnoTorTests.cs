@@ -58,6 +58,25 @@ public class PelnoTorTests
 	}
 
 	[Fact]
+	public void APreselectedItemLeavesTheDialogOpenAndAFilterKeepsIt()
+	{
+		ListDialog list = List(ListDialog.Mode.WholeFilterList);
+		list.SelectedString = "Carol";
+		Ui.Steps("Names", (Action<Form>)(f =>
+		{
+			Assert.Equal("Carol", Ui.Field<ListBox>(f, "m_listBox").SelectedItem);
+			Filter("b", "Bob", "bert")(f);
+			Assert.Equal(-1, Ui.Field<ListBox>(f, "m_listBox").SelectedIndex);
+			Filter("c", "Carol")(f);
+			Assert.Equal("Carol", Ui.Field<ListBox>(f, "m_listBox").SelectedItem);
+			Ui.Click(f, "Pick");
+		}));
+		list.ShowDialog();
+		Ui.Done();
+		Assert.Equal("Carol", list.SelectedString);
+	}
+
+	[Fact]
 	public void APartialListIsEmptyUntilGet()
 	{
 		ListDialog list = List(ListDialog.Mode.PartialList);
