@@ -112,7 +112,7 @@ namespace FenriRio
 					m_Command.Parameters.Add((SqlCeParameter)m_Parameters[i]);
 				m_Command.Prepare();
 				object obj = m_Command.ExecuteScalar();
-				if (obj != null)
+				if (obj != null && obj != DBNull.Value)
 					id = (int)(obj);
 			}
 			catch (SqlCeException sqlex)
@@ -140,7 +140,7 @@ namespace FenriRio
 					m_Command.Parameters.Add((SqlCeParameter)m_Parameters[i]);
 				m_Command.Prepare();
 				object obj = m_Command.ExecuteScalar();
-				if (obj != null)
+				if (obj != null && obj != DBNull.Value)
 					guidResult = (Guid)obj;
 				else
 				{
@@ -177,6 +177,7 @@ namespace FenriRio
 			{
 				this.HandleSQLException(sqlex);
 				m_Connection.Close();
+				m_DataReader = null;
 			}
 			this.ClearParameters();
 			return m_DataReader;
@@ -357,8 +358,14 @@ namespace FenriRio
 					return false;
 				}
 			SqlCeEngine en = new SqlCeEngine(m_strConnection);
-			en.CreateDatabase();
-			en.Dispose();
+			try
+			{
+				en.CreateDatabase();
+			}
+			finally
+			{
+				en.Dispose();
+			}
 			return true;
 		}
 
@@ -436,11 +443,11 @@ namespace FenriRio
 
 			bool bResult = true;
 			SqlCeConnection cn = new SqlCeConnection(m_strConnection);
-			cn.Open();
 			SqlCeCommand cm = new SqlCeCommand();
 			
 			try
 			{
+				cn.Open();
 				cm.Connection = cn;
 				cm.CommandText = "SELECT max(" + strColumn + ") FROM " + strTable;
 				int nEvent;
@@ -461,6 +468,7 @@ namespace FenriRio
 			}
 			finally
 			{
+				cm.Dispose();
 				cn.Close();
 			}
 			

@@ -179,6 +179,13 @@ namespace System.Data.SqlServerCe
 				throw new SqlCeException(ex);
 			}
 		}
+
+		/// <summary>
+		/// Dispose has nothing to release: the stand-in keeps no statement open between calls.
+		/// </summary>
+		public void Dispose()
+		{
+		}
 	}
 
 	/// <summary>

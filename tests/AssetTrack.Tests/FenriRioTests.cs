@@ -64,6 +64,15 @@ public class FenriRioTests
 		Assert.Equal(Guid.Empty, data.GetGuid("SELECT nothing FROM missing"));
 		Assert.Empty(data.GetDataSet("SELEC x").Tables);
 		Assert.NotEqual("", data.ErrorMessage);
+
+		Assert.True(data.ExecuteProcess("CREATE TABLE t (colId uniqueidentifier, colCount int)"));
+		data.AddParameter("@n", SqlDbType.Int, 0);
+		Assert.Equal(-1, data.GetId("SELECT MAX(colCount) FROM t WHERE colCount > ?"));
+		Assert.True(data.ExecuteProcess("INSERT INTO t (colCount) VALUES (1)"));
+		Assert.Equal(Guid.Empty, data.GetGuid("SELECT colId FROM t"));
+		Assert.NotEqual("", data.ErrorMessage);
+		Assert.True(data.GetDataReader("SELECT colCount FROM t").Read());
+		Assert.Null(data.GetDataReader("SELECT nothing FROM missing"));
 	}
 
 	[Fact]

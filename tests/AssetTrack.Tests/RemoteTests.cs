@@ -72,6 +72,7 @@ public class RemoteTests
 		Assert.False(m_Manager.PullTable("tblItems", true));
 		Assert.Contains("already exists", m_Manager.ErrorMessage);
 		Assert.False(m_Manager.UpdateIdentitySeed("tblNone", "colId"));
+		Assert.False(new DatabaseManager(m_strLocal + ".missing", "", "", "", "").UpdateIdentitySeed("tblItems", "colId"));
 		Assert.Equal(-1, m_Local.ExecuteInsert("INSERT INTO tblNone VALUES (1)"));
 		Assert.Contains("tblNone", m_Local.ErrorMessage);
 
