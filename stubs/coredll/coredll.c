@@ -1,7 +1,8 @@
 /*
- * Stand-in for coredll, the Windows CE kernel, as libcoredll.so: the four calls the program makes.
+ * Stand-in for coredll, the Windows CE kernel, as libcoredll.so: the six calls the program makes.
  * This device has no hardware id (KernelIoControl answers false), GetSystemTime gives the current
- * UTC time, SystemTimeToFileTime converts it, and CreateProcess starts nothing and answers 0.
+ * UTC time, SystemTimeToFileTime converts it, and CreateProcess starts nothing and answers 0, so
+ * there is never a process for WaitForSingleObject to wait on nor a handle for CloseHandle to close.
  */
 #include <stdint.h>
 #include <time.h>
@@ -58,4 +59,14 @@ int CreateProcess(const void *image, const void *cmdLine, void *pa, void *ta, in
 	void *env, void *dir, void *startup, void *info)
 {
 	return 0;
+}
+
+int WaitForSingleObject(void *handle, int milliseconds)
+{
+	return 0;
+}
+
+int CloseHandle(void *handle)
+{
+	return 1;
 }

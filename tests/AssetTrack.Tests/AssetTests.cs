@@ -87,11 +87,13 @@ public class AssetTests
 		Ui.FreshDatabase();
 		Global.Values.AutoNext = true;
 		AssetForm form = ShowNew();
-		Ui.Steps("Year", (Action<Form>)(f => { ((PelnoTor.KeyboardDialog)f).EnteredText = "1999"; Ui.Call(f, "textBox_KeyPress", f, new KeyPressEventArgs('\r')); }),
+		Form keyboard = null;
+		Ui.Steps("Year", (Action<Form>)(f => { keyboard = f; ((PelnoTor.KeyboardDialog)f).EnteredText = "1999"; Ui.Call(f, "textBox_KeyPress", f, new KeyPressEventArgs('\r')); }),
 			"Serial#", Type("", "Cancel"));
 		Tap(form, "YearText");
 		Ui.Done();
 		Assert.Equal("1999", Ui.Field<TextBox>(form, "YearText").Text);
+		Assert.True(keyboard.IsDisposed);
 		form.Close();
 	}
 
@@ -104,6 +106,15 @@ public class AssetTests
 		Tap(form, "CatText");
 		Ui.Done();
 		Assert.Equal("Unfiled", Ui.Field<TextBox>(form, "CatText").Text);
+		Ui.Steps("Category", Type("Garden", "OK"), "Category", Ui.Answer(DialogResult.OK));
+		Tap(form, "CatText");
+		Ui.Done();
+		Form keyboard = null;
+		Ui.Steps("Category", (Action<Form>)(f => { keyboard = f; Type("Unfiled", "OK")(f); }));
+		Tap(form, "CatText");
+		Ui.Done();
+		Assert.Equal("Unfiled", Ui.Field<TextBox>(form, "CatText").Text);
+		Assert.True(keyboard.IsDisposed);
 		form.Close();
 
 		AssetRecord record = new AssetRecord("unfiled", "", "", "", "", "", "", "", "", "", false);
@@ -132,6 +143,7 @@ public class AssetTests
 	{
 		Ui.Fresh();
 		NoteForm note = new NoteForm();
+		Assert.NotNull(note.Menu);
 		note.Note = "first";
 		Ui.Steps("Enter Notes", (Action<Form>)(f => { Ui.Field<TextBox>(f, "NoteText").Text = "second"; Ui.Click(f, "Delete"); Ui.Click(f, "Done"); }),
 			"Delete Note", Ui.Answer(DialogResult.No));

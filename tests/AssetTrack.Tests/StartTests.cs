@@ -41,5 +41,11 @@ public class StartTests
 		Ui.Start();
 		Ui.Done();
 		Assert.False(Directory.Exists("AssetTrack"));
+
+		File.WriteAllText("\\Program Files\\AssetTrack\\sqlce.wce4.armv4.CAB", "");
+		Ui.Steps("SQLCE Not Found", Ui.Answer(DialogResult.OK));
+		Ui.Start();
+		Ui.Done();
+		Assert.False(Directory.Exists("AssetTrack"));
 	}
 }

@@ -104,6 +104,12 @@ public class ViewTests
 		Global.Values.Sort2 = Values.SortType.SortCreated;
 		Global.Values.Sort2Desc = false;
 		Assert.Equal(" ORDER BY c.colCat DESC, a.colCreated ASC", Global.Values.SortQueryString);
+
+		Form options = null;
+		Ui.Steps("Show Options", (Action<Form>)(f => { options = f; Ui.Click(f, "Cancel"); }));
+		Ui.Field<MenuItem>(home, "menuItem2").PerformClick();
+		Ui.Done();
+		Assert.True(options.IsDisposed);
 		home.Close();
 	}
 

@@ -740,7 +740,11 @@ namespace AssetTrack
 						this.CatText.Text = strText;
 					}
 				}
+				else {
+					this.CatText.Text = strText;
+				}
 			}
+			dlg.Dispose();
 		}
 
 		private bool GetValuesByNum( int nNum, out string strTitle, out Values.Type nType, out TextBox Text, out ComboBox Combo )
@@ -870,6 +874,7 @@ namespace AssetTrack
 					break;
 				}
 			}
+			dlg.Dispose();
 		}
 
 
@@ -947,6 +952,7 @@ namespace AssetTrack
 		{
 			ShowForm show = new ShowForm();
 			show.ShowDialog();
+			show.Dispose();
 		}
 
 		private void menuItem4_Click(object sender, System.EventArgs e)

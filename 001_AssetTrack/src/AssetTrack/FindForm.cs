@@ -218,6 +218,7 @@ namespace AssetTrack
 			{
 				SearchText.Text = myKeyboard.EnteredText;
 			}
+			myKeyboard.Dispose();
 		}
 
 		private void BackButton_Click(object sender, System.EventArgs e)
@@ -291,6 +292,7 @@ namespace AssetTrack
 		{
 			ShowForm mine = new ShowForm();
 			mine.ShowDialog();
+			mine.Dispose();
 		}
 
 		private void menuItem4_Click(object sender, System.EventArgs e)

@@ -300,6 +300,7 @@ namespace AssetTrack
            // ShowDialog blocks the home screen until preferences close, unlike the record forms
            // opened with Show.
            frmPrefs.ShowDialog();
+           frmPrefs.Dispose();
         }
 
         /// <summary>

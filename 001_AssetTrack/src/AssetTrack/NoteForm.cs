@@ -30,10 +30,6 @@ namespace AssetTrack
 			//
          InitializeComponent();
 
-         // InitializeComponent attached mainMenu1; clearing it here leaves the form with no menu
-         // bar.
-         this.Menu = null;
-
          //
          // Adjust the font and layout if we are using a square screen
          //

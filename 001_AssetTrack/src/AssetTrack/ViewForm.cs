@@ -204,6 +204,7 @@ namespace AssetTrack
 			ShowForm mine = new ShowForm();
 			if (mine.ShowDialog() == DialogResult.OK)
 				FillList();
+			mine.Dispose();
 		}
 
 		private void menuItem4_Click(object sender, System.EventArgs e)

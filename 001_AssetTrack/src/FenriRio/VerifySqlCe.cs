@@ -9,6 +9,7 @@ namespace FenriRio
 	public class VerifySqlCe
 	{
 		// Create Process
+		[StructLayout(LayoutKind.Sequential)]
 		private class ProcessInfo
 		{
 			public IntPtr hProcess;
@@ -28,6 +29,10 @@ namespace FenriRio
 			IntPtr pCurrentDir,
 			byte[] bArray,
 			ProcessInfo oProc);
+
+		[DllImport("coredll.Dll")] private static extern int WaitForSingleObject(IntPtr hHandle, int dwMilliseconds);
+		[DllImport("coredll.Dll")] private static extern int CloseHandle(IntPtr hObject);
+		private const int INFINITE = -1;
 
 		public VerifySqlCe()
 		{
@@ -93,11 +98,21 @@ namespace FenriRio
 						bArray,
 						MyProc);
 
-					bSQLInstalled = (ret != 0) ? true : false;
+					bSQLInstalled = false;
 
-					// Need to wait until done
+					// Need to wait until done, then see whether the installer wrote its mark
 
-					System.Threading.Thread.Sleep(4000);
+					if (ret != 0)
+					{
+						WaitForSingleObject(MyProc.hProcess, INFINITE);
+						CloseHandle(MyProc.hThread);
+						CloseHandle(MyProc.hProcess);
+
+						hkSQLCE = OpenNETCF.Win32.Registry.LocalMachine.CreateSubKey("Software\\Apps\\Microsoft SQLCE 2.0");
+						val = hkSQLCE.GetValue("Instl");
+						hkSQLCE.Close();
+						bSQLInstalled = (val != null) && (int.Parse(val.ToString()) != 0);
+					}
 				}
 			}
 
