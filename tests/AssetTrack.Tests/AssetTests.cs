@@ -1,5 +1,5 @@
 /*
- * Jobs 4, 5, 6, 11, 12 and 15: a new asset typed through the on-screen keyboard, saved values,
+ * A new asset typed through the on-screen keyboard, saved values,
  * categories, the note, About and Exit, through AssetForm and the classes behind it.
  */
 using System;

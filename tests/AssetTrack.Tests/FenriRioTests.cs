@@ -1,5 +1,5 @@
 /*
- * Job 13: FenriRio's local database access (DataAccess, DatabaseManager) over the SQL CE stand-in.
+ * FenriRio's local database access (DataAccess, DatabaseManager) over the SQL CE stand-in.
  */
 using System;
 using System.Data;

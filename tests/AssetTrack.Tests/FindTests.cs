@@ -1,5 +1,5 @@
 /*
- * Job 9: Find, through FindForm and FindData.
+ * Find, through FindForm and FindData.
  */
 using System;
 using System.Windows.Forms;

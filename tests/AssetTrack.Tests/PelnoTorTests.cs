@@ -1,5 +1,5 @@
 /*
- * Jobs 15 and 16: PelnoTor's KeyboardDialog and ListDialog, used as a caller does.
+ * PelnoTor's KeyboardDialog and ListDialog, used as a caller does.
  */
 using System;
 using System.Drawing;

@@ -1,5 +1,5 @@
 /*
- * Jobs 2 and 3: the trial and the unlock code, through registration's own start() and the registry
+ * The trial and the unlock code, through registration's own start() and the registry
  * it keeps, the forms answered as a user would.
  */
 using System;

@@ -1,5 +1,5 @@
 /*
- * Job 14: FenriRio's remote data access (DatabaseManager's pull and push, identity seed) against the
+ * FenriRio's remote data access (DatabaseManager's pull and push, identity seed) against the
  * remote-server stand-in, and DataAccess's ExecuteInsert.
  */
 using System;

@@ -1,5 +1,5 @@
 /*
- * Job 1, the start: SQL CE check, splash, registration, home screen, first-start database.
+ * The start: SQL CE check, splash, registration, home screen, first-start database.
  */
 using System;
 using System.IO;

@@ -1,5 +1,5 @@
 /*
- * Jobs 7, 8 and 10: the list of assets (ViewForm), editing from it, and the preferences.
+ * The list of assets (ViewForm), editing from it, and the preferences.
  */
 using System;
 using System.Collections.Generic;
