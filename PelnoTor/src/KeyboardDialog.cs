@@ -707,8 +707,7 @@ namespace PelnoTor
 
         private void textBox_KeyPress(object source, KeyPressEventArgs e)
         {
-            char KeyAscii = e.KeyChar;
-            if (KeyAscii != (char)13)
+            if (e.KeyChar != '\r')
                 return;
             switch (m_nDefaultButton)
             {

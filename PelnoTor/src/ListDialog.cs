@@ -273,7 +273,7 @@ namespace PelnoTor
 		}
 		private void TextBox_KeyPress(Object source, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if(e.KeyChar == (char)13) //'\r'
+			if(e.KeyChar == '\r')
 				ButtonFilter_Click(source, null);
 			
 		}

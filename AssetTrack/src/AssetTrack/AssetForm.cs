@@ -751,49 +751,49 @@ namespace AssetTrack
 		{
 			switch ( nNum )
 			{
-				case 0:
+				case (int) Values.Type.Desc:
 					strTitle = "Description";
 					nType = Values.Type.Desc;
 					Text = this.DescText;
 					Combo = this.DescCombo;
 					break;
-				case 1:
+				case (int) Values.Type.Loc:
 					strTitle = "Location";
 					nType = Values.Type.Loc;
 					Text = this.LocText;
 					Combo = this.LocCombo;
 					break;
-				case 2:
+				case (int) Values.Type.Dept:
 					strTitle = "Department";
 					nType = Values.Type.Dept;
 					Text = this.DeptText;
 					Combo = this.DeptCombo;
 					break;
-				case 3:
+				case (int) Values.Type.Manuf:
 					strTitle = "Manufacturer";
 					nType = Values.Type.Manuf;
 					Text = this.ManufText;
 					Combo = this.ManufCombo;
 					break;
-				case 4:
+				case (int) Values.Type.Model:
 					strTitle = "Model";
 					nType = Values.Type.Model;
 					Text = this.ModelText;
 					Combo = this.ModelCombo;
 					break;
-				case 5:
+				case (int) Values.Type.Year:
 					strTitle = "Year";
 					nType = Values.Type.Year;
 					Text = this.YearText;
 					Combo = this.YearCombo;
 					break;
-				case 6:
+				case (int) Values.Type.Serial:
 					strTitle = "Serial#";
 					nType = Values.Type.Serial;
 					Text = this.SerialText;
 					Combo = this.SerialCombo;
 					break;
-				case 7:
+				case (int) Values.Type.TagId:
 					strTitle = "TagId";
 					nType = Values.Type.TagId;
 					Text = this.TagIdText;

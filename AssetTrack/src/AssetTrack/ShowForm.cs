@@ -165,12 +165,12 @@ namespace AssetTrack
 
             AutoNextCheck.Checked = Global.Values.AutoNext;
 
-            if (Sort1Combo.SelectedIndex == 9)
+            if (Sort1Combo.SelectedIndex == (int)Values.SortType.SortNone)
             {
-                if (Sort2Combo.SelectedIndex != 9)
+                if (Sort2Combo.SelectedIndex != (int)Values.SortType.SortNone)
                 {
                     Global.Values.Sort2 = Values.SortType.SortNone;
-                    Sort2Combo.SelectedIndex = 9;
+                    Sort2Combo.SelectedIndex = (int)Values.SortType.SortNone;
                 }
                 Sort2Combo.Enabled = false;
                 Sort2Check.Enabled = false;
@@ -192,10 +192,10 @@ namespace AssetTrack
                 // Get the selected item
                 int Sel = Sort1Combo.SelectedIndex;
 
-                if (Sel == 9)
+                if (Sel == (int)Values.SortType.SortNone)
                 {
                     // Disble the other sort
-                    Sort2Combo.SelectedIndex = 9;
+                    Sort2Combo.SelectedIndex = (int)Values.SortType.SortNone;
                     Sort2Combo.Enabled = false;
                     Sort2Check.Enabled = false;
                 }
@@ -204,7 +204,7 @@ namespace AssetTrack
 
                     if (Sel == Sort2Combo.SelectedIndex)
                         // Set the second sort to None
-                        Sort2Combo.SelectedIndex = 9;
+                        Sort2Combo.SelectedIndex = (int)Values.SortType.SortNone;
 
                     Sort2Combo.Enabled = true;
                     Sort2Check.Enabled = true;
@@ -230,7 +230,7 @@ namespace AssetTrack
 
                 if (Sel == Sort1Combo.SelectedIndex)
                     // Set the second sort to None
-                    Sort2Combo.SelectedIndex = 9;
+                    Sort2Combo.SelectedIndex = (int)Values.SortType.SortNone;
 
                 m_bLoading = false;
 
