@@ -29,7 +29,7 @@ namespace AssetTrack
 
 				if ((dr != null) && (!dr.IsClosed))
 					while (dr.Read())
-						m_DisplayList.Add((string)dr.GetString(0));
+						m_DisplayList.Add(dr.GetString(0));
 
 				Global.DataAccess.CloseDataReader();
 				m_bLoaded = true;
@@ -72,10 +72,8 @@ namespace AssetTrack
 					return idCat;
 				}
 
-				nIndex = m_DisplayList.Add(strCat);
+				m_DisplayList.Add(strCat);
 				m_DisplayList.Sort();
-
-				nIndex = m_DisplayList.BinarySearch(0, m_DisplayList.Count, strCat, null);
 			}
 
 			return idCat;

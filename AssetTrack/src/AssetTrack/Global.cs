@@ -33,7 +33,7 @@ namespace AssetTrack
 			if (!DatabaseManager.Recreate())
 				return false;
 			
-			if (!DataAccess.ExecuteProcess("CREATE TABLE " + "tblCategories" + " (colGuid" + " uniqueidentifier, colCat" + " nvarchar (64))"))
+			if (!DataAccess.ExecuteProcess("CREATE TABLE tblCategories (colGuid uniqueidentifier, colCat nvarchar (64))"))
 				return false;
 
 			Guid idCat = FenriRio.PocketGuid.NewGuid();
@@ -42,13 +42,12 @@ namespace AssetTrack
 			if (!DataAccess.ExecuteProcess("INSERT INTO tblCategories (colGuid, colCat) VALUES (?, 'Unfiled')"))
 				return false;
 
-			if (!DataAccess.ExecuteProcess("CREATE TABLE tblValues (colType" + " nvarchar (8), colValue" + " nvarchar (128))"))
+			if (!DataAccess.ExecuteProcess("CREATE TABLE tblValues (colType nvarchar (8), colValue nvarchar (128))"))
 				return false;
 
-			if (!DataAccess.ExecuteProcess("CREATE TABLE " + "tblAssets" + " (colId" 
-				+ " uniqueidentifier, colCat" + " uniqueidentifier, colDesc" + " nvarchar (128), colLoc" 
-				+ " nvarchar (128), colDept" + " nvarchar (128), colManuf" + " nvarchar (128), colModel" + " nvarchar (128), colYear" 
-				+ " nvarchar (128), colSerial" + " nvarchar (128), colTagId" + " nvarchar (128), colNote" + " nvarchar (255)" + ", colCreated" + " datetime, colModified" + " datetime, colFound" + " bit" + ")"))
+			if (!DataAccess.ExecuteProcess("CREATE TABLE tblAssets (colId uniqueidentifier, colCat uniqueidentifier, "
+				+ "colDesc nvarchar (128), colLoc nvarchar (128), colDept nvarchar (128), colManuf nvarchar (128), colModel nvarchar (128), "
+				+ "colYear nvarchar (128), colSerial nvarchar (128), colTagId nvarchar (128), colNote nvarchar (255), colCreated datetime, colModified datetime, colFound bit)"))
 				return false; 
 			NumAssets = 0;
 			return true;

@@ -436,7 +436,7 @@ namespace AssetTrack
 					return -1;
 				}
 
-				ind = DisplayList.Add(strValue);
+				DisplayList.Add(strValue);
 				DisplayList.Sort();
 
 				ind = DisplayList.BinarySearch(0, DisplayList.Count, strValue, null);
