@@ -526,7 +526,7 @@ namespace PelnoTor
                 this.Controls.Add(m_buttonSlash);
             }
 
-            this.Load += new System.EventHandler(KeyboardDialog_Activated);
+            this.Load += new System.EventHandler(KeyboardDialog_Load);
         }
 
         /// <summary>
@@ -675,7 +675,7 @@ namespace PelnoTor
             m_strRegularExpressionMessage = strMessage;
         }
 
-        private void KeyboardDialog_Activated(object sender, EventArgs e)
+        private void KeyboardDialog_Load(object sender, EventArgs e)
         {
 
             if (UsesLetters())

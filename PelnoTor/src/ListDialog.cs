@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace PelnoTor
 {
 	/// <summary>
-	/// Summary description for VSListDialog
+	/// Summary description for ListDialog.
 	/// </summary>
 	public class ListDialog : System.Windows.Forms.Form
 	{
@@ -139,7 +139,7 @@ namespace PelnoTor
 			m_strSel = "";
 			m_strFilter = "";
 			m_nSelectAutoButton = ButtonID.ButtonOneID;  
-			this.Load += new System.EventHandler(this.VSListDialog_Activated);
+			this.Load += new System.EventHandler(this.ListDialog_Load);
 			
 		}
 		private bool IsWholeList() { return this.m_nMode == ListDialog.Mode.WholeList;}
@@ -192,7 +192,7 @@ namespace PelnoTor
 		#endregion
 
 		#region Activation
-		private void VSListDialog_Activated(object sender, System.EventArgs e)
+		private void ListDialog_Load(object sender, System.EventArgs e)
 		{
 			//select the current item if there is one
 			if(m_strSel.Length != 0)

@@ -747,63 +747,63 @@ namespace AssetTrack
 			dlg.Dispose();
 		}
 
-		private bool GetValuesByNum( int nNum, out string strTitle, out Values.Type nType, out TextBox Text, out ComboBox Combo )
+		private bool GetValuesByNum( int nNum, out string strTitle, out Values.Type nType, out TextBox ValueText, out ComboBox ValueCombo )
 		{
 			switch ( nNum )
 			{
 				case (int) Values.Type.Desc:
 					strTitle = "Description";
 					nType = Values.Type.Desc;
-					Text = this.DescText;
-					Combo = this.DescCombo;
+					ValueText = this.DescText;
+					ValueCombo = this.DescCombo;
 					break;
 				case (int) Values.Type.Loc:
 					strTitle = "Location";
 					nType = Values.Type.Loc;
-					Text = this.LocText;
-					Combo = this.LocCombo;
+					ValueText = this.LocText;
+					ValueCombo = this.LocCombo;
 					break;
 				case (int) Values.Type.Dept:
 					strTitle = "Department";
 					nType = Values.Type.Dept;
-					Text = this.DeptText;
-					Combo = this.DeptCombo;
+					ValueText = this.DeptText;
+					ValueCombo = this.DeptCombo;
 					break;
 				case (int) Values.Type.Manuf:
 					strTitle = "Manufacturer";
 					nType = Values.Type.Manuf;
-					Text = this.ManufText;
-					Combo = this.ManufCombo;
+					ValueText = this.ManufText;
+					ValueCombo = this.ManufCombo;
 					break;
 				case (int) Values.Type.Model:
 					strTitle = "Model";
 					nType = Values.Type.Model;
-					Text = this.ModelText;
-					Combo = this.ModelCombo;
+					ValueText = this.ModelText;
+					ValueCombo = this.ModelCombo;
 					break;
 				case (int) Values.Type.Year:
 					strTitle = "Year";
 					nType = Values.Type.Year;
-					Text = this.YearText;
-					Combo = this.YearCombo;
+					ValueText = this.YearText;
+					ValueCombo = this.YearCombo;
 					break;
 				case (int) Values.Type.Serial:
 					strTitle = "Serial#";
 					nType = Values.Type.Serial;
-					Text = this.SerialText;
-					Combo = this.SerialCombo;
+					ValueText = this.SerialText;
+					ValueCombo = this.SerialCombo;
 					break;
 				case (int) Values.Type.TagId:
 					strTitle = "TagId";
 					nType = Values.Type.TagId;
-					Text = this.TagIdText;
-					Combo = this.TagIdCombo;
+					ValueText = this.TagIdText;
+					ValueCombo = this.TagIdCombo;
 					break;
 				default:
 					strTitle = "";
 					nType = Values.Type.NumTypes;
-					Text = null;
-					Combo = null;
+					ValueText = null;
+					ValueCombo = null;
 					return false;
 			}
 
@@ -818,19 +818,19 @@ namespace AssetTrack
 		{
 			string strTitle = "";
 			Values.Type nType = Values.Type.NumTypes;
-			TextBox Text = null;
-			ComboBox Combo = null;
-			if ( !GetValuesByNum( nNum, out strTitle, out nType, out Text, out Combo ) ) {
+			TextBox ValueText = null;
+			ComboBox ValueCombo = null;
+			if ( !GetValuesByNum( nNum, out strTitle, out nType, out ValueText, out ValueCombo ) ) {
 				return;
 			}
 
-			Text.Capture = false;
-			Combo.Focus();
+			ValueText.Capture = false;
+			ValueCombo.Focus();
 			Cursor.Current = Cursors.WaitCursor;
 			PelnoTor.KeyboardDialog dlg = new PelnoTor.KeyboardDialog( PelnoTor.KeyboardDialog.Mode.AlphaNumeric, this.ClientSize );
 			dlg.Menu = null;
 			dlg.Text = strTitle;
-			dlg.EnteredText = Text.Text;
+			dlg.EnteredText = ValueText.Text;
 			dlg.Selected = true;
 			dlg.ControlBox = false;
 			dlg.BackColor = Color.LightSlateGray;
@@ -850,24 +850,24 @@ namespace AssetTrack
 			{
 				case PelnoTor.KeyboardDialog.ButtonID.ButtonOneID:
 				{
-					Text.Text = dlg.EnteredText;
+					ValueText.Text = dlg.EnteredText;
 					break;
 				}
 				case PelnoTor.KeyboardDialog.ButtonID.ButtonTwoID:
 				{
-					Text.Text = dlg.EnteredText;
+					ValueText.Text = dlg.EnteredText;
 					ValueTextGotFocusHandler( nNum + 1 );
 					break;
 				}
 				case PelnoTor.KeyboardDialog.ButtonID.ButtonThreeID:
 				{
 					string strText = dlg.EnteredText;
-					if ( strText != Text.Text ) {
+					if ( strText != ValueText.Text ) {
 						string strMessage = "Add description \"" + strText + "\" to the saved list?";
 						if ( DialogResult.OK == MessageBox.Show( strMessage, "Description", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 ) ) {
 							int nIndex = Global.Values.Add( nType, strText );
 							if ( nIndex >= 0 ) {
-								Text.Text = strText;
+								ValueText.Text = strText;
 							}
 						}
 					}
