@@ -105,7 +105,7 @@ namespace PelnoTor
 			}
 			m_listBox.Location = new System.Drawing.Point(spacer, listY);
 			m_listBox.Size = new System.Drawing.Size(nFormWidth-2*spacer, listHeight);
-			m_listBox.Font = new System.Drawing.Font("Ariel", 12, System.Drawing.FontStyle.Regular);
+			m_listBox.Font = new System.Drawing.Font("Arial", 12, System.Drawing.FontStyle.Regular);
 			this.Controls.Add(this.m_listBox); 
 			
 			//
